@@ -57,6 +57,32 @@ public class Partida : IDisposable
 		return nuevo;
 	}
 
+	public static Controlador Control { get { return Controlador.instancia; } }
+
+	// Puts a ship's shot on every enemy of these tags and takes the enemy fire away, for that
+	// long; returns what was printed.
+	public string Defender(float segundos, params string[] tags)
+	{
+		GameObject disparo = Control.Player1.GetComponent<Player>().Disparo;
+		string visto = "";
+		for (int i = (int)(segundos * 10); i > 0; i--)
+		{
+			foreach (string tag in tags)
+				foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag))
+					UnityEngine.Object.Instantiate(disparo, go.transform.position, Quaternion.identity);
+			foreach (string tag in new[] { "DisparoEnemigo", "MisilEnemigo", "Ateroide" })
+				foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag)) UnityEngine.Object.Destroy(go);
+			visto += Correr("wait 0.1");
+		}
+		return visto;
+	}
+
+	// A copy of a prefab placed at a point, as a shot or a pick-up that meets its target.
+	public static GameObject Poner(GameObject prefab, Vector3 donde)
+	{
+		return UnityEngine.Object.Instantiate(prefab, donde, prefab.transform.rotation);
+	}
+
 	public static GameObject Objeto(string nombre)
 	{
 		return Motor.Objetos().FirstOrDefault(go => go.name == nombre);

@@ -65,7 +65,7 @@ namespace UnityEngine
 			foreach (Component c in go.componentes)
 			{
 				Component nuevo = c is Transform ? copia.transform : c.NuevaCopia();
-				if (!(c is Transform)) copia.Agregar(nuevo);
+				if (!(c is Transform)) copia.Agregar(nuevo, false);
 				mapa[c] = nuevo;
 			}
 			foreach (Transform hijo in go.transform.hijos)
@@ -145,11 +145,11 @@ namespace UnityEngine
 			Agregar(c);
 			return c;
 		}
-		internal void Agregar(Component c)
+		internal void Agregar(Component c, bool registrar = true)
 		{
 			c.gameObject = this;
 			componentes.Add(c);
-			if (c is Behaviour b) b.Registrar();
+			if (registrar && c is Behaviour b) b.Registrar();
 		}
 
 		public T GetComponent<T>() where T : class
