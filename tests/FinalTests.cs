@@ -1,0 +1,86 @@
+using UnityEngine;
+using Xunit;
+
+public class FinalTests
+{
+	[Fact]
+	public void ElJefeSeVenceYElJuegoTermina()
+	{
+		using var p = new Partida().Guardar("Oleada", 29).Guardar("Puntos", 100);
+		p.Iniciar("Main");
+		string visto = p.Correr("wait 12");
+		Assert.Contains("text Mensaje: - Boss fight -", visto);
+		Assert.Contains("sound musicaBoss", visto);
+		Assert.Contains("text Text: Final Boss", visto);
+		Assert.Contains("slider VidaBoss1: 55", visto);
+
+		GameObject disparo = Partida.Control.Player1.GetComponent<Player>().Disparo;
+		int antes = 0, despues = 0;
+		for (int i = 0; i < 600 && GameObject.FindGameObjectWithTag("Boss") != null; i++)
+		{
+			GameObject boss = GameObject.FindGameObjectWithTag("Boss");
+			if (boss.transform.position.z < 8.1f && i % 2 == 0) Partida.Poner(disparo, boss.transform.position);
+			int tiros = GameObject.FindGameObjectsWithTag("DisparoEnemigo").Length;
+			if (Partida.Control.VidaBoss.transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value > 40) antes = System.Math.Max(antes, tiros);
+			else despues = System.Math.Max(despues, tiros);
+			foreach (GameObject go in GameObject.FindGameObjectsWithTag("DisparoEnemigo")) Object.Destroy(go);
+			visto += p.Correr("wait 0.1");
+		}
+		Assert.Equal(5, antes);
+		Assert.Equal(9, despues);
+		Assert.Contains("slider VidaBoss1: 54", visto);
+		Assert.Contains("text Puntos: 01100", visto);
+
+		visto = p.Correr("wait 8");
+		Assert.Contains("text Mensaje: - You Win ! -", visto);
+		Assert.Contains("text Trofeo: Great ''Brain Splitter'' Victory !!!", visto);
+		Assert.Contains("text FinalContra: Congratulations !", visto);
+		p.Correr("wait 12");
+		Assert.Contains("text FinalContra: Now you can go for more waves", p.Correr("tap Joystick1Button0", "wait 2"));
+		visto = p.Correr("tap Joystick1Button0", "wait 3");
+		Assert.Equal(1, PlayerPrefs.GetInt("Ganado"));
+		Assert.Equal(30, PlayerPrefs.GetInt("Oleada"));
+		Assert.Contains("text Mensaje: - Wave 31 -", visto);
+	}
+
+	[Fact]
+	public void AlPerderSeCuentaLaMuerteYSeReintentaOSeSale()
+	{
+		using var p = new Partida().Guardar("Oleada", 3);
+		p.Iniciar("Main");
+		p.Correr("wait 0.1");
+		Controlador c = Partida.Control;
+		Partida.Poner(c.Enemigo2, c.Player1.position);
+		Partida.Poner(c.Minas, c.Player1.position);
+		string visto = p.Correr("wait 0.1");
+		Assert.True(c.GameOver);
+		Assert.Equal(1, PlayerPrefs.GetInt("Muerto"));
+		visto += p.Correr("wait 6");
+		Assert.Contains("sound musicaGameOver", visto);
+		Assert.Contains("text Mensaje: Game Over !", visto);
+		Assert.Contains("text Text: Retry", p.Correr("wait 1.1"));
+		visto = p.Correr("click ButtonRetry", "wait 2.1");
+		Assert.Contains("scene Main", visto);
+		Assert.Contains("text Mensaje: - Wave 04 -", visto);
+
+		Partida.Poner(Partida.Control.Boss, Partida.Control.Player2.position);
+		p.Correr("wait 7.2");
+		Assert.Equal(2, PlayerPrefs.GetInt("Muerto"));
+		Assert.Contains("scene Menu", p.Correr("click ButtonSalir", "wait 0.1"));
+	}
+
+	[Fact]
+	public void TrasGanarElJuegoLaMuerteMuestraLaPuntuacion()
+	{
+		foreach (var (dificultad, titulo) in new[] { (1, "- Game Over ! -\\n"), (2, "- Game Over ! - (EASY MODE)") })
+		{
+			using var p = new Partida().Guardar("Oleada", 31).Guardar("Puntos", 4000).Guardar("Muerto", 2).Guardar("Dificultad", dificultad);
+			p.Iniciar("Main");
+			p.Correr("wait 0.1");
+			Partida.Poner(Partida.Control.Boss, Partida.Control.Player1.position);
+			string visto = p.Correr("wait 6.2");
+			Assert.Contains("text FinalContra: " + titulo, visto);
+			Assert.Contains("Your score: 4000 pts\\nYou died: 3 times", visto);
+		}
+	}
+}
