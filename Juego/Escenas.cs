@@ -316,6 +316,12 @@ public static class Escenas
 		de.FXHit = p.FXHit;
 		p.DisparoEnemigo = Motor.Prefab(disparoEnemigo);
 
+		// The light comes first, so that in photo mode Start resets it before it ends the pause.
+		GameObject luz = Nuevo("Luz");
+		luz.transform.rotation = Quaternion.Euler(160f, -25f, 0f);
+		luz.AddComponent<Light>();
+		luz.AddComponent<RotarLuz>();
+
 		// Controlador y su interfaz
 		GameObject objControl = Nuevo("Controlador");
 		Controlador c = objControl.AddComponent<Controlador>();
@@ -497,11 +503,6 @@ public static class Escenas
 		camara.transform.localPosition = V(0, 10, 0);
 		Camara cam = camara.AddComponent<Camara>();
 		Animator animCamara = camara.AddComponent<Animator>();
-
-		GameObject luz = Nuevo("Luz");
-		luz.transform.rotation = Quaternion.Euler(160f, -25f, 0f);
-		luz.AddComponent<Light>();
-		luz.AddComponent<RotarLuz>();
 
 		GameObject fondo = Nuevo("Fondo");
 		fondo.transform.localPosition = V(0, -1, 0);
