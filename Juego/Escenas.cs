@@ -340,7 +340,7 @@ public static class Escenas
 
 		c.txtMensajes = Nuevo("txtMensajes", canvas, false);
 		c.txtMensajes.AddComponent<Animator>();
-		Nuevo("Fondo", c.txtMensajes).AddComponent<Image>();
+		Nuevo("FondoMensaje", c.txtMensajes).AddComponent<Image>();
 		Texto("Mensaje", c.txtMensajes);
 
 		c.VidaBoss = Nuevo("VidaBoss", canvas, false);
