@@ -3,18 +3,10 @@ using Xunit;
 
 public class EnJuegoTests
 {
-	static Partida EnOleada(int guardada, float espera = 8f)
-	{
-		var p = new Partida().Guardar("Oleada", guardada);
-		p.Iniciar("Main");
-		p.Correr("wait " + espera);
-		return p;
-	}
-
 	[Fact]
 	public void LaPausaDetieneElTiempoYMuestraConsejos()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3, 1, 8);
 		string visto = p.Correr("tap P");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains("text Mensaje: - Pause -", visto);
@@ -31,7 +23,7 @@ public class EnJuegoTests
 	[Fact]
 	public void NoSePausaMientrasHayUnMensaje()
 	{
-		using var p = EnOleada(3, 3f);
+		using var p = Partida.EnOleada(3, 1, 3);
 		Assert.True(Partida.Control.txtMensajes.activeSelf);
 		p.Correr("tap Joystick1Button7");
 		Assert.False(Partida.Control.Pausa);
@@ -41,7 +33,7 @@ public class EnJuegoTests
 	[Fact]
 	public void LasOpcionesDeLaPausaFuncionan()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3, 1, 8);
 		p.Correr("tap P");
 		Assert.False(Partida.Objeto("Musica").GetComponent<AudioSource>().isPlaying);
 		p.Correr("click ButtonScreenShot", "click ButtonMusica");
@@ -55,7 +47,7 @@ public class EnJuegoTests
 	[Fact]
 	public void ElModoFotoMueveLaCamaraDentroDeSusLimites()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3, 1, 8);
 		p.Correr("tap P", "click ButtonModoFoto");
 		Assert.True(Partida.Control.ModoFotoUI.activeSelf);
 		Assert.False(Partida.Control.GameHUD.activeSelf);

@@ -3,21 +3,13 @@ using Xunit;
 
 public class EnemigosTests
 {
-	static Partida EnOleada(int guardada)
-	{
-		var p = new Partida().Guardar("Oleada", guardada);
-		p.Iniciar("Main");
-		p.Correr("wait 0.1");
-		return p;
-	}
-
 	static GameObject DisparoNave { get { return Partida.Control.Player1.GetComponent<Player>().Disparo; } }
 	static GameObject MisilNave { get { return Partida.Control.Player1.GetComponent<Player>().Misil; } }
 
 	[Fact]
 	public void CadaEnemigoDaSusPuntos()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3);
 		Controlador c = Partida.Control;
 		Vector3 arriba = new Vector3(0, 1, 5);
 		foreach (var (prefab, puntos) in new[] { (c.Enemigos1[0], "00050"), (c.Enemigo2, "00150"), (c.Enemigo3, "00350"), (c.Enemigo4, "00850") })
@@ -37,7 +29,7 @@ public class EnemigosTests
 	[Fact]
 	public void DesdeLaOleadaVeinteVienenTodosLosTipos()
 	{
-		using var p = EnOleada(19);
+		using var p = Partida.EnOleada(19);
 		bool kamicasi = false, bombardero = false, pesado = false, r2d2 = false;
 		for (int i = 0; i < 400; i++)
 		{
@@ -59,14 +51,14 @@ public class EnemigosTests
 	[Fact]
 	public void AlertaDeAsteroidesYAsteroidesQueDanDiez()
 	{
-		using (var p = EnOleada(5))
+		using (var p = Partida.EnOleada(5))
 		{
 			string visto = p.Correr("wait 2.2");
 			Assert.Contains("sound sonidoAlarma", visto);
 			Assert.Contains("text Mensaje: Asteroid Alert !", visto);
 			Assert.Contains("text Mensaje: - Wave 06 -", p.Correr("wait 5"));
 		}
-		using (var p = EnOleada(6))
+		using (var p = Partida.EnOleada(6))
 		{
 			p.Correr("wait 10");
 			GameObject asteroide = GameObject.FindGameObjectWithTag("Ateroide");
@@ -79,7 +71,7 @@ public class EnemigosTests
 	[Fact]
 	public void ElCampoDeMinasCuentaHaciaAtrasYLasMinasSeEmpujan()
 	{
-		using var p = EnOleada(8);
+		using var p = Partida.EnOleada(8);
 		string visto = p.Correr("wait 13");
 		Assert.Contains("text Mensaje: Minefield Alert !", visto);
 		Assert.Contains("text Oleada: Mines 100", visto);
@@ -95,7 +87,7 @@ public class EnemigosTests
 	[Fact]
 	public void ElDroidePasaEnLaQuinceUnaSolaVez()
 	{
-		using (var p = EnOleada(14))
+		using (var p = Partida.EnOleada(14))
 		{
 			string visto = p.Correr("wait 2.1");
 			Assert.NotNull(Partida.Objeto("R2D2(Clone)"));

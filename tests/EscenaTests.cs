@@ -3,17 +3,10 @@ using Xunit;
 
 public class EscenaTests
 {
-	static Partida EnOleada(int guardada, int dificultad = 1)
-	{
-		var p = new Partida().Guardar("Oleada", guardada).Guardar("Dificultad", dificultad);
-		p.Iniciar("Main");
-		return p;
-	}
-
 	[Fact]
 	public void LosTrofeosDePuntosSalenDeUnoEnUnoYSeGuardan()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3, 1, 0);
 		p.Correr("wait 0.1");
 		Partida.Control.AgregarPuntos(4990);
 		Assert.DoesNotContain("text Trofeo", p.Correr("wait 0.1"));
@@ -47,7 +40,7 @@ public class EscenaTests
 	[Fact]
 	public void LaMusicaSeTurnaEntrePartidasYRespetaElApagado()
 	{
-		using (var p = EnOleada(3))
+		using (var p = Partida.EnOleada(3, 1, 0))
 		{
 			Assert.Contains("sound musicaPrincipal0", p.Correr("wait 0.1"));
 			Assert.Equal(1, PlayerPrefs.GetInt("Musica"));
@@ -59,7 +52,7 @@ public class EscenaTests
 			Assert.Contains("sound musicaPrincipal2", p.Correr("tap P", "click ButtonSalir", "wait 0.1", "click ButtonContinuar", "wait 1.2"));
 			Assert.Contains("sound musicaPrincipal0", p.Correr("tap P", "click ButtonSalir", "wait 0.1", "click ButtonContinuar", "wait 1.2"));
 		}
-		using (var p = EnOleada(3).Guardar("MusicaOn", 0))
+		using (var p = Partida.EnOleada(3, 1, 0).Guardar("MusicaOn", 0))
 		{
 			Assert.DoesNotContain("sound musica", p.Correr("wait 2"));
 		}
@@ -68,7 +61,7 @@ public class EscenaTests
 	[Fact]
 	public void ElFondoAvanzaYSigueLaInclinacion()
 	{
-		using (var p = EnOleada(3))
+		using (var p = Partida.EnOleada(3, 1, 0))
 		{
 			Transform fondo = Partida.Objeto("Fondo").transform;
 			Material material = fondo.GetComponent<MeshRenderer>().material;
@@ -82,7 +75,7 @@ public class EscenaTests
 			Assert.Equal(-1f, fondo.localPosition.x, 3);
 			Assert.Equal(1f, fondo.localPosition.z, 3);
 		}
-		using (var p = EnOleada(3, 2))
+		using (var p = Partida.EnOleada(3, 2, 0))
 		{
 			p.Correr("wait 0.1");
 			Assert.Equal("Fondo2", Partida.Objeto("Fondo").GetComponent<MeshRenderer>().material.name);
@@ -92,7 +85,7 @@ public class EscenaTests
 	[Fact]
 	public void LosPlanetasBajanYElEspecialSaleUnaVez()
 	{
-		using (var p = EnOleada(3))
+		using (var p = Partida.EnOleada(3, 1, 0))
 		{
 			Transform planeta = Partida.Objeto("Planeta").transform;
 			p.Correr("wait 3.1");
@@ -101,7 +94,7 @@ public class EscenaTests
 			Assert.Equal(0.3f, planeta.localPosition.y, 2);
 			Assert.NotEqual("PlanetaEspecial", planeta.GetComponent<MeshRenderer>().material.name);
 		}
-		using (var p = EnOleada(12))
+		using (var p = Partida.EnOleada(12, 1, 0))
 		{
 			Transform planeta = Partida.Objeto("Planeta").transform;
 			p.Correr("wait 3.1");
@@ -116,7 +109,7 @@ public class EscenaTests
 	[Fact]
 	public void LosGolpesSacudenLaCamaraYLosEfectosSeQuitan()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3, 1, 0);
 		p.Correr("wait 4.1");
 		Transform camara = Camara.instancia.transform;
 		Vector3 reposo = camara.localPosition;
@@ -133,7 +126,7 @@ public class EscenaTests
 	[Fact]
 	public void ElArregloDeParticulasLasVuelveALanzar()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3, 1, 0);
 		p.Correr("wait 0.1");
 		GameObject fx = Object.Instantiate(Partida.Control.Player1.GetComponent<Player>().FXExplosion);
 		ParticleSystem hijo = fx.transform.GetChild(0).GetComponent<ParticleSystem>();
@@ -145,7 +138,7 @@ public class EscenaTests
 	[Fact]
 	public void ElContadorMarcaCincuenta()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3, 1, 0);
 		Assert.Contains("text FPS: FPS: 50", p.Correr("wait 2"));
 	}
 }

@@ -46,9 +46,7 @@ public class FinalTests
 	[Fact]
 	public void AlPerderSeCuentaLaMuerteYSeReintentaOSeSale()
 	{
-		using var p = new Partida().Guardar("Oleada", 3);
-		p.Iniciar("Main");
-		p.Correr("wait 0.1");
+		using var p = Partida.EnOleada(3);
 		Controlador c = Partida.Control;
 		Partida.Poner(c.Enemigo2, c.Player1.position);
 		Partida.Poner(c.Minas, c.Player1.position);

@@ -37,9 +37,7 @@ public class JuegoTests
 	[Fact]
 	public void LasNavesSeMuevenEnSuMitadDisparanYRecibenDaño()
 	{
-		using var p = new Partida().Guardar("Oleada", 3);
-		p.Iniciar("Main");
-		p.Correr("wait 0.1");
+		using var p = Partida.EnOleada(3);
 		Transform p1 = Partida.Control.Player1, p2 = Partida.Control.Player2;
 		p.Correr("axis leftstick1horizontal 1", "axis rightstick1horizontal -1", "axis rightstick1vertical -1", "wait 2");
 		// Each step holds the ship to its half before it moves on by its speed.
@@ -62,9 +60,7 @@ public class JuegoTests
 	[Fact]
 	public void ElDañoDependeDeLoQueGolpea()
 	{
-		using var p = new Partida().Guardar("Oleada", 3);
-		p.Iniciar("Main");
-		p.Correr("wait 0.1");
+		using var p = Partida.EnOleada(3);
 		Controlador c = Partida.Control;
 		Vector3 nave = c.Player1.position;
 		Partida.Poner(c.Asteroides[0], nave);
@@ -82,9 +78,7 @@ public class JuegoTests
 	[Fact]
 	public void ElMisilDelPesadoPersigueALaNaveYLeQuitaDos()
 	{
-		using var p = new Partida().Guardar("Oleada", 3);
-		p.Iniciar("Main");
-		p.Correr("wait 0.1");
+		using var p = Partida.EnOleada(3);
 		Controlador c = Partida.Control;
 		c.Enemigo4.GetComponent<Enemigo4>().Objetivo = c.Player2;
 		c.Enemigo4.GetComponent<Enemigo4>().PosX = -7.9f;

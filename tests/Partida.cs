@@ -36,6 +36,15 @@ public class Partida : IDisposable
 		return this;
 	}
 
+	// Main at the wave after the saved one, after that many seconds.
+	public static Partida EnOleada(int guardada, int dificultad = 1, float espera = 0.1f)
+	{
+		var p = new Partida().Guardar("Oleada", guardada).Guardar("Dificultad", dificultad);
+		p.Iniciar("Main");
+		p.Correr("wait " + espera.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		return p;
+	}
+
 	public string Iniciar(string escena)
 	{
 		Programa.Iniciar(escena);

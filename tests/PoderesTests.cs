@@ -3,14 +3,6 @@ using Xunit;
 
 public class PoderesTests
 {
-	static Partida EnOleada(int guardada, int dificultad = 1)
-	{
-		var p = new Partida().Guardar("Oleada", guardada).Guardar("Dificultad", dificultad);
-		p.Iniciar("Main");
-		p.Correr("wait 0.1");
-		return p;
-	}
-
 	static GameObject Poder(int i)
 	{
 		Enemigo e = Partida.Control.Enemigos1[0].GetComponent<Enemigo>();
@@ -20,7 +12,7 @@ public class PoderesTests
 	[Fact]
 	public void LaVidaSeRellenaHastaElTope()
 	{
-		using var p = EnOleada(3, 2);
+		using var p = Partida.EnOleada(3, 2);
 		Controlador c = Partida.Control;
 		Partida.Poner(c.Enemigo2, c.Player1.position);
 		Assert.Contains("slider VidaP1: 15", p.Correr("wait 0.1"));
@@ -37,7 +29,7 @@ public class PoderesTests
 	[Fact]
 	public void ElEscudoProtegeQuinceSegundosYSePierdeAlChocar()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3);
 		Controlador c = Partida.Control;
 		GameObject disparoEnemigo = c.Enemigos1[0].GetComponent<Enemigo>().Disparo;
 		Partida.Poner(Poder(1), c.Player1.position);
@@ -63,7 +55,7 @@ public class PoderesTests
 	[Fact]
 	public void DiezMisilesDirigidos()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3);
 		Controlador c = Partida.Control;
 		Partida.Poner(Poder(2), c.Player2.position);
 		Assert.Contains("text MisilesP2: 10", p.Correr("wait 0.1"));
@@ -77,7 +69,7 @@ public class PoderesTests
 	[Fact]
 	public void FuegoRapidoQuinceSegundos()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3);
 		Controlador c = Partida.Control;
 		Partida.Poner(Poder(3), c.Player1.position);
 		p.Correr("wait 0.1", "press Joystick1Button4");
@@ -92,7 +84,7 @@ public class PoderesTests
 	[Fact]
 	public void ElDemoledorMataConSuPlasma()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3);
 		Controlador c = Partida.Control;
 		Partida.Poner(Poder(4), c.Player1.position);
 		p.Correr("wait 0.1");
@@ -107,7 +99,7 @@ public class PoderesTests
 	[Fact]
 	public void LaInclinacionEmpujaLosPoderesQueSeApaganALosSiete()
 	{
-		using var p = EnOleada(3);
+		using var p = Partida.EnOleada(3);
 		GameObject poder = Partida.Poner(Poder(3), new Vector3(0, 1, 4));
 		Partida.Control.PowerUpMostrado = true;
 		p.Correr("wait 0.1", "gyro 0 0.05 0 1", "wait 0.1");
@@ -124,7 +116,7 @@ public class PoderesTests
 	[Fact]
 	public void SoloCaenLosPoderesQueFaltan()
 	{
-		using var p = EnOleada(0);
+		using var p = Partida.EnOleada(0);
 		Controlador c = Partida.Control;
 		GameObject misil = c.Player1.GetComponent<Player>().Misil;
 		int Matar()
