@@ -30,7 +30,7 @@ public class EnemigosTests
 	public void DesdeLaOleadaVeinteVienenTodosLosTipos()
 	{
 		using var p = Partida.EnOleada(19);
-		bool kamicasi = false, bombardero = false, pesado = false, r2d2 = false;
+		bool kamicasi = false, bombardero = false, bomba = false, pesado = false, r2d2 = false;
 		for (int i = 0; i < 400; i++)
 		{
 			p.Correr("wait 0.1");
@@ -38,13 +38,14 @@ public class EnemigosTests
 			{
 				kamicasi |= go.name == "Kamicasi(Clone)";
 				bombardero |= go.name == "Bombardero(Clone)";
+				bomba |= go.name == "Bomba(Clone)";
 				pesado |= go.name == "Pesado(Clone)";
 				r2d2 |= go.name == "R2D2(Clone)";
 			}
 			foreach (GameObject go in GameObject.FindGameObjectsWithTag("MisilEnemigo")) Object.Destroy(go);
 			foreach (GameObject go in GameObject.FindGameObjectsWithTag("DisparoEnemigo")) Object.Destroy(go);
 		}
-		Assert.True(kamicasi && bombardero && pesado);
+		Assert.True(kamicasi && bombardero && bomba && pesado);
 		Assert.False(r2d2);
 	}
 

@@ -33,6 +33,8 @@ public class FinalTests
 
 		visto = p.Correr("wait 8");
 		Assert.Contains("text Mensaje: - You Win ! -", visto);
+		Assert.Contains("sound musicaFinal", visto);
+		Assert.Contains("sound musicaFinalContra", visto);
 		Assert.Contains("text Trofeo: Great ''Brain Splitter'' Victory !!!", visto);
 		Assert.Contains("text FinalContra: Congratulations !", visto);
 		p.Correr("wait 12");

@@ -95,7 +95,6 @@ namespace UnityEngine
 		internal readonly List<Component> componentes = new List<Component>();
 		public Transform transform { get; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string nombre)
 		{
 			name = nombre;
@@ -204,7 +203,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() where T : class { return gameObject.GetComponents<T>(); }

@@ -107,6 +107,7 @@ namespace UnityEngine
 		{
 			foreach (ParticleSystem p in Hijos(conHijos)) p.jugando = false;
 		}
+		// There are no particles to clear: a system is alive by its duration alone.
 		public void Clear(bool conHijos = true) { }
 		public bool IsAlive(bool conHijos = true)
 		{
@@ -205,13 +206,12 @@ namespace UnityEngine.UI
 		public bool isOn = true;
 	}
 
-	// value is kept within minValue..maxValue.
+	// value is kept within 0..maxValue.
 	public class Slider : Selectable
 	{
 		float valor, maximo = 1f;
-		public float minValue = 0f;
-		public float maxValue { get { return maximo; } set { maximo = value; valor = Mathf.Clamp(valor, minValue, maximo); } }
-		public float value { get { return valor; } set { valor = Mathf.Clamp(value, minValue, maximo); } }
+		public float maxValue { get { return maximo; } set { maximo = value; valor = Mathf.Clamp(valor, 0f, maximo); } }
+		public float value { get { return valor; } set { valor = Mathf.Clamp(value, 0f, maximo); } }
 	}
 }
 
