@@ -551,10 +551,10 @@ public static class Escenas
 		voces.gladosSurvival = Clip("vozSurvival");
 
 		GameObject objSonido = Nuevo("SistemaSonido");
-		objSonido.AddComponent<SistemaSonido>();
+		SistemaSonido sonido = objSonido.AddComponent<SistemaSonido>();
 		Audio(objSonido); Audio(objSonido); Audio(objSonido, Clip("sonidoExplosion"));
-		objSonido.GetComponent<SistemaSonido>().sonidoDisparo = Clip("sonidoDisparo");
-		objSonido.GetComponent<SistemaSonido>().sonidoMisil = Clip("sonidoMisil");
+		sonido.sonidoDisparo = Clip("sonidoDisparo");
+		sonido.sonidoMisil = Clip("sonidoMisil");
 
 		GameObject objEnemigos = Nuevo("SonidosEnemigos");
 		SonidosEnemigos se = objEnemigos.AddComponent<SonidosEnemigos>();

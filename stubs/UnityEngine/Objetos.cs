@@ -51,7 +51,6 @@ namespace UnityEngine
 			if (padre != null) t.PonerPadre(padre);
 			if (posicion.HasValue) { t.position = posicion.Value; t.rotation = rotacion.Value; }
 			foreach (var par in mapa) if (par.Value is Component comp) comp.CopiarDe((Component)par.Key, mapa);
-			copia.prefab = false;
 			if (copia.activeInHierarchy) Motor.Activar(copia);
 			return (T)(original is GameObject ? copia : mapa[original]);
 		}
@@ -118,7 +117,6 @@ namespace UnityEngine
 			get { return activo && !destruido && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 		internal bool EsPrefab { get { return transform.root.gameObject.prefab; } }
-		internal bool EnEscena { get { return !EsPrefab && !destruido; } }
 
 		public bool CompareTag(string t) { return tag == t; }
 
