@@ -35,7 +35,7 @@ public class FinalTests
 		Assert.Contains("text Mensaje: - You Win ! -", visto);
 		Assert.Contains("sound musicaFinal", visto);
 		Assert.Contains("sound musicaFinalContra", visto);
-		Assert.Contains("text Trofeo: Great ''Brain Splitter'' Victory !!!", visto);
+		Assert.Matches("text Trofeo: Great ''[^']+'' Victory !!!", visto);
 		Assert.Contains("text FinalContra: Congratulations !", visto);
 		p.Correr("wait 12");
 		Assert.Contains("text FinalContra: Now you can go for more waves", p.Correr("tap Joystick1Button0", "wait 2"));

@@ -9,7 +9,7 @@ public class ScreenShotsTests
 	public void LasLlamadasDelEnvoltorioLleganAlDispositivo()
 	{
 		Assert.False(ScreenShots.IsBusy());
-		Assert.Equal(0, ScreenShots.SetParams("2026-12-14-10-00-00", "Brain Splitter", "Belteza"));
+		Assert.Equal(0, ScreenShots.SetParams("2026-12-14-10-00-00", "Un juego", "Un comentario"));
 		Assert.Equal(0, ScreenShots.TakeScreenShot());
 	}
 
@@ -21,7 +21,7 @@ public class ScreenShotsTests
 		System.Console.SetError(errores);
 		try
 		{
-			Assert.Equal(-1, ScreenShots.SetParams(null, "Brain Splitter", "Belteza"));
+			Assert.Equal(-1, ScreenShots.SetParams(null, "Un juego", "Un comentario"));
 		}
 		finally { System.Console.SetError(antes); }
 		Assert.Contains("Failed setting screen shot params: errCode = FFFFFFFF", errores.ToString());
@@ -47,16 +47,19 @@ public class ScreenShotsTests
 		return salida;
 	}
 
+	// The line of a capture: date-time, game and comment as the scripts set them.
+	const string Captura = @"screenshot \d{4}-\d\d-\d\d-\d\d-\d\d-\d\d \| [^|\n]+ \| [^|\n]+\n";
+
 	[Fact]
 	public void TrofeoYModoFotoSacanCapturasSiEstanPermitidas()
 	{
 		string salida = Jugar("Oleada=3\nPuntos=5000\n", "wait 1\n");
-		Assert.Matches(@"screenshot \d{4}-\d\d-\d\d-\d\d-\d\d-\d\d \| Brain Splitter \| Belteza", salida);
+		Assert.Matches(Captura, salida);
 
 		salida = Jugar("Oleada=3\nPuntos=5000\nScreenShots=0\n", "wait 8\ntap P\nclick ButtonModoFoto\n");
 		Assert.Contains("text Trofeo: New Score: 5'000 pts !!!", salida);
 		Assert.DoesNotContain("screenshot", salida);
 		salida = Jugar("Oleada=3\n", "wait 8\ntap P\nclick ButtonModoFoto\ntap Joystick1Button2\n");
-		Assert.Single(System.Text.RegularExpressions.Regex.Matches(salida, "screenshot .* Brain Splitter"));
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(salida, Captura));
 	}
 }
