@@ -17,8 +17,8 @@ public static class Escenas
 		Motor.RegistrarEscena(Primera, ConstruirSplash);
 		Motor.RegistrarEscena("Menu", ConstruirMenu);
 		Motor.RegistrarEscena("Intro", ConstruirIntro);
-		Motor.RegistrarEscena("Main", ConstruirJuego);
-		Motor.RegistrarEscena("Surviver", ConstruirJuego);
+		Motor.RegistrarEscena("Main", () => ConstruirJuego(false));
+		Motor.RegistrarEscena("Surviver", () => ConstruirJuego(true));
 	}
 
 	// ---- Piezas ----
@@ -290,7 +290,7 @@ public static class Escenas
 		public GameObject Disparo, DisparoEnemigo, Misil, FXHit, FXExplosion, Demoledor;
 	}
 
-	static void ConstruirJuego()
+	static void ConstruirJuego(bool surviver)
 	{
 		Nuevo("EventSystem").AddComponent<EventSystem>();
 		var p = new Prefabs();
@@ -322,9 +322,25 @@ public static class Escenas
 		luz.AddComponent<Light>();
 		luz.AddComponent<RotarLuz>();
 
+		// The trophies start before the Controlador, which checks the score trophies in its Start.
+		GameObject canvas = Nuevo("Canvas");
+		GameObject objTrofeos = Nuevo("Trofeos", canvas);
+		Trofeos trofeos = objTrofeos.AddComponent<Trofeos>();
+		Animator animTrofeo = objTrofeos.AddComponent<Animator>();
+		Audio(objTrofeos, Clip("sonidoTrofeo"));
+		GameObject[] piezasTrofeo =
+		{
+			Texto("Trofeo", objTrofeos, "", false).gameObject,
+			Texto("TrofeoTitulo", objTrofeos, "You have earned a trophy!", false).gameObject,
+			Nuevo("IconoTrofeo", objTrofeos, false)
+		};
+		piezasTrofeo[2].AddComponent<Image>();
+		trofeos.Imagenes = Imagenes("Trofeo", 7);
+
 		// Controlador y su interfaz
 		GameObject objControl = Nuevo("Controlador");
 		Controlador c = objControl.AddComponent<Controlador>();
+		c.ModoSurviver = surviver;
 		Audio(objControl, Clip("sonidoEnemigo1"));
 		Audio(objControl, Clip("sonidoEnemigo2"));
 		Audio(objControl);
@@ -332,7 +348,6 @@ public static class Escenas
 		c.sonidoAlarmaAsteroides = Clip("sonidoAlarma");
 		c.sonidoNuevoEnemigo3 = Clip("sonidoEnemigo3");
 
-		GameObject canvas = Nuevo("Canvas");
 		c.GameHUD = Nuevo("GameHUD", canvas);
 		c.txtOleada = Texto("Oleada", c.GameHUD);
 		c.txtPuntos = Texto("Puntos", c.GameHUD);
@@ -521,19 +536,6 @@ public static class Escenas
 		musica.musicaBoss = Clip("musicaBoss", 60f);
 		musica.musicaFinal = Clip("musicaFinal", 30f);
 		musica.musicaFinalContra = Clip("musicaFinalContra", 60f);
-
-		GameObject objTrofeos = Nuevo("Trofeos", canvas);
-		Trofeos trofeos = objTrofeos.AddComponent<Trofeos>();
-		Animator animTrofeo = objTrofeos.AddComponent<Animator>();
-		Audio(objTrofeos, Clip("sonidoTrofeo"));
-		GameObject[] piezasTrofeo =
-		{
-			Texto("Trofeo", objTrofeos, "", false).gameObject,
-			Texto("TrofeoTitulo", objTrofeos, "You have earned a trophy!", false).gameObject,
-			Nuevo("IconoTrofeo", objTrofeos, false)
-		};
-		piezasTrofeo[2].AddComponent<Image>();
-		trofeos.Imagenes = Imagenes("Trofeo", 7);
 
 		GameObject objVoces = Nuevo("VocesRadio");
 		VocesRadio voces = objVoces.AddComponent<VocesRadio>();

@@ -26,15 +26,28 @@ public class EscenaTests
 		Assert.Equal(1, PlayerPrefs.GetInt("T6"));
 	}
 
+	// A continued campaign: the saved score passes an earned trophy as the scene starts.
 	[Fact]
 	public void UnTrofeoGanadoNoVuelveASalir()
 	{
-		using var p = new Partida().Guardar("Oleada", 3).Guardar("T0", 1).Guardar("T9", 1);
-		p.Iniciar("Main");
-		p.Correr("wait 0.1");
-		Partida.Control.AgregarPuntos(6000);
-		Trofeos.trofeo.MostrarTrofeoOtros(2);
-		Assert.DoesNotContain("text Trofeo", p.Correr("wait 1"));
+		using (var p = new Partida().Guardar("Oleada", 3).Guardar("Puntos", 6000).Guardar("T0", 1).Guardar("T9", 1))
+		{
+			p.Iniciar("Main");
+			string visto = p.Correr("wait 0.1");
+			Trofeos.trofeo.MostrarTrofeoOtros(2);
+			Assert.DoesNotContain("text Trofeo", visto + p.Correr("wait 1"));
+		}
+		// In survival the score trophies show again; an earned event trophy still does not.
+		using (var p = new Partida().Guardar("Survive", 1).Guardar("T0", 1).Guardar("T9", 1))
+		{
+			p.Iniciar("Surviver");
+			p.Correr("wait 0.1");
+			Partida.Control.AgregarPuntos(6000);
+			Assert.Contains("text Trofeo: New Score: 5'000 pts !!!", p.Correr("wait 0.1"));
+			p.Correr("wait 2");
+			Trofeos.trofeo.MostrarTrofeoOtros(2);
+			Assert.DoesNotContain("text Trofeo", p.Correr("wait 1"));
+		}
 	}
 
 	[Fact]
