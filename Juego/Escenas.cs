@@ -179,7 +179,11 @@ public static class Escenas
 		Introduccion intro = obj.AddComponent<Introduccion>();
 		Audio(obj, Clip("sonidoPolloMuere"));
 		Audio(obj);
-		Audio(obj, Clip("musicaIntro", 60f));
+		// The music loops from the scene's start, unless Introduccion.Start switched it off.
+		AudioSource musica = Audio(obj, Clip("musicaIntro", 60f));
+		musica.loop = true;
+		bool empezada = false;
+		Animar(obj, () => { if (!empezada) { empezada = true; musica.Play(); } });
 		intro.txtGuion = Texto("Guion", canvas);
 		intro.txtGuion.gameObject.AddComponent<Animator>();
 		intro.txtSaltar = Texto("Saltar", canvas, "Skip");

@@ -8,6 +8,7 @@ public class IntroTests
 		using var p = new Partida();
 		p.Iniciar("Intro");
 		string visto = p.Correr("wait 45");
+		Assert.Contains("sound musicaIntro", visto);
 		Assert.Contains("text Guion: Hello friends", visto);
 		Assert.Contains("text Guion: We started the engine", visto);
 		Assert.DoesNotContain("L or R", visto);
@@ -25,9 +26,11 @@ public class IntroTests
 	[Fact]
 	public void SaltarLaIntroLlevaAlJuego()
 	{
-		using var p = new Partida("es_ES.UTF-8");
+		using var p = new Partida("es_ES.UTF-8").Guardar("MusicaOn", 0);
 		p.Iniciar("Intro");
-		Assert.Contains("text Saltar: Saltar", p.Correr("wait 3"));
+		string visto = p.Correr("wait 3");
+		Assert.Contains("text Saltar: Saltar", visto);
+		Assert.DoesNotContain("sound musica", visto);
 		Assert.Contains("scene Main", p.Correr("tap Joystick1Button1", "wait 1"));
 	}
 }
