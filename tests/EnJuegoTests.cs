@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -92,5 +93,29 @@ public class EnJuegoTests
 		visto = p.Correr("wait 6.2");
 		Assert.Contains("text FinalContra: - Game Over ! - (SURVIVAL MODE)\\n\\nYour score: ", visto);
 		Assert.Contains("You survived for: 00:01:0", visto);
+	}
+
+	[Fact]
+	public void ElRelojDeSurvivalNoCorreDobleEnElJefeNiDespues()
+	{
+		using var p = new Partida().Guardar("Survive", 1);
+		p.Iniciar("Surviver");
+		p.Correr("wait 0.1");
+		Controlador c = Partida.Control;
+		c.Oleada = 29;
+		p.Correr("wait 2");
+		Assert.Equal(30, c.Oleada);
+		void DiezSegundos()
+		{
+			TimeSpan antes = TimeSpan.Parse(c.txtOleada.text);
+			p.Defender(10f, "Enemigo", "Kamicasi");
+			Assert.Equal(10, (TimeSpan.Parse(c.txtOleada.text) - antes).TotalSeconds, 1);
+		}
+		DiezSegundos();
+		UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("Boss"));
+		c.MostrarFinal();
+		p.Correr("wait 9");
+		Assert.Equal(31, c.Oleada);
+		DiezSegundos();
 	}
 }

@@ -27,6 +27,28 @@ public class EnemigosTests
 	}
 
 	[Fact]
+	public void DosImpactosEnElMismoPasoMatanUnaSolaVez()
+	{
+		using var p = Partida.EnOleada(3);
+		Controlador c = Partida.Control;
+		foreach (var (prefab, puntos) in new[] { (c.Enemigos1[0], 50), (c.Enemigo2, 100), (c.Enemigo3, 200), (c.Enemigo4, 500) })
+		{
+			int antes = int.Parse(c.txtPuntos.text), quedan = c.EnemigosXOleadaQuedan, creados = c.EnemigosCreados;
+			GameObject enemigo = Partida.Poner(prefab, new Vector3(0, 1, 5));
+			p.Correr("wait 0.02");
+			for (int i = 0; i < 10 && enemigo != null; i++)
+			{
+				Partida.Poner(MisilNave, enemigo.transform.position);
+				Partida.Poner(DisparoNave, enemigo.transform.position);
+				p.Correr("wait 0.02");
+			}
+			Assert.Equal(antes + puntos, int.Parse(c.txtPuntos.text));
+			Assert.Equal(quedan - 1, c.EnemigosXOleadaQuedan);
+			Assert.Equal(creados, c.EnemigosCreados);
+		}
+	}
+
+	[Fact]
 	public void DesdeLaOleadaVeinteVienenTodosLosTipos()
 	{
 		using var p = Partida.EnOleada(19);

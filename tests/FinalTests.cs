@@ -46,6 +46,27 @@ public class FinalTests
 	}
 
 	[Fact]
+	public void TrasLaExplosionDeFaseElJefeVuelveAMirarALasNaves()
+	{
+		using var p = new Partida().Guardar("Oleada", 29);
+		p.Iniciar("Main");
+		p.Correr("wait 12");
+		GameObject boss = GameObject.FindGameObjectWithTag("Boss");
+		Rigidbody rb = boss.GetComponent<Rigidbody>();
+		GameObject disparo = Partida.Control.Player1.GetComponent<Player>().Disparo;
+		for (int i = 0; i < 600 && rb.angularVelocity.magnitude == 0; i++)
+		{
+			if (boss.transform.position.z < 8.1f && i % 2 == 0) Partida.Poner(disparo, boss.transform.position);
+			p.Defender(0.1f);
+		}
+		// The spin may end facing anywhere: half a turn more leaves it facing away.
+		boss.transform.Rotate(0, 180, 0);
+		p.Defender(10f);
+		Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0, 180, 0), boss.transform.rotation), 1);
+		Assert.True(Partida.Control.SePuedePausar);
+	}
+
+	[Fact]
 	public void AlPerderSeCuentaLaMuerteYSeReintentaOSeSale()
 	{
 		using var p = Partida.EnOleada(3);

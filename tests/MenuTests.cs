@@ -130,6 +130,13 @@ public class MenuTests
 			Assert.Equal(2, PlayerPrefs.GetInt("Dificultad"));
 			Assert.Equal(1, PlayerPrefs.GetInt("Survive"));
 			Assert.Equal(7, PlayerPrefs.GetInt("Oleada"));
+
+			// Continue after survival plays the campaign at its own difficulty.
+			EnMenu(p);
+			p.Correr("click ButtonNuevo", "wait 0.3", "click ButtonSurvive", "wait 1.1");
+			EnMenu(p);
+			Assert.Contains("scene Main", p.Correr("click ButtonContinuar", "wait 1.2"));
+			Assert.Equal(1, Partida.Control.Dificultad);
 		}
 	}
 

@@ -275,10 +275,11 @@ public class Boss : MonoBehaviour
             // Pause is blocked while the boss turns back and allowed again afterwards.
             Controlador.instancia.SePuedePausar = false;
            
+            rb.angularVelocity = Vector3.zero;
             Quaternion giroFinal = Quaternion.Euler(0f, 180f, 0f);
-            // The turn runs a fixed 50 frames at up to 50 degrees per second, so the total turn
-            // depends on frame rate: about 83 degrees at 30 fps.
-            for (int i = 0; i < 50; i++)
+            // The spin stops and the boss turns at 50 degrees per second until it faces the
+            // ships again.
+            while (Quaternion.Angle(transform.rotation, giroFinal) > 0f)
             {
                 transform.rotation = Quaternion.RotateTowards
                 (transform.rotation, giroFinal, Time.deltaTime * 50f);

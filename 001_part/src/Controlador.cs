@@ -490,12 +490,6 @@ public class Controlador : MonoBehaviour {
 			
 			Instantiate(Boss, new Vector3(0, 5, -6), Boss.transform.rotation);
 
-			// The timer coroutine was stopped with StopAllCoroutines when the previous wave ended,
-			// so it is started again here for the boss wave.
-			if (ModoSurviver)
-			{
-				StartCoroutine(MostrarTiempo());
-			}
 
 
 		} else {
@@ -964,6 +958,8 @@ public class Controlador : MonoBehaviour {
 
 					OleadaIniciada = false;
 
+					// The boss wave's timer stops here, as at a wave clear; IniciarOleada starts it again.
+					StopAllCoroutines();
 					StartCoroutine(IniciarOleada());
 					
 					Musica.musica.Stop();

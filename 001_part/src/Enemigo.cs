@@ -129,7 +129,7 @@ public class Enemigo : MonoBehaviour
         }
 
         // A missile or plasma kills outright. A plain shot removes one life.
-        if (other.CompareTag("Disparo") || other.CompareTag("Misil") || other.CompareTag("Plasma"))
+        if (Vida > 0 && (other.CompareTag("Disparo") || other.CompareTag("Misil") || other.CompareTag("Plasma")))
         {
             miAudio1.Play();
             if (other.CompareTag("Misil") || other.CompareTag("Plasma"))

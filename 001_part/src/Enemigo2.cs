@@ -37,7 +37,7 @@ public class Enemigo2 : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if (other.CompareTag("Disparo") || other.CompareTag("Misil") || other.CompareTag("Plasma"))
+        if (Vida > 0 && (other.CompareTag("Disparo") || other.CompareTag("Misil") || other.CompareTag("Plasma")))
         {
             miAudio1.Play();
             if (other.CompareTag("Misil") || other.CompareTag("Plasma"))

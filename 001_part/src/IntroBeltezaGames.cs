@@ -7,6 +7,7 @@ public class IntroBeltezaGames : MonoBehaviour {
 	public GameObject Fade;
 	
 	private string NombreEscenaInicial = "Menu";
+	private AsyncOperation Loading;
 
 	
 	public void Awake () {
@@ -25,16 +26,15 @@ public class IntroBeltezaGames : MonoBehaviour {
 		
 		}
 
-		// Preloads Menu without activating it; Comezar loads the scene by name again instead of
-		// releasing this operation.
-		AsyncOperation Loading = SceneManager.LoadSceneAsync (NombreEscenaInicial);
+		// Preloads Menu without activating it; Comezar releases this operation.
+		Loading = SceneManager.LoadSceneAsync (NombreEscenaInicial);
 		Loading.allowSceneActivation = false;
 	}
 	
 	
 	public void Comezar(){
 	
-		SceneManager.LoadScene (NombreEscenaInicial);
+		Loading.allowSceneActivation = true;
 
 	}
 	

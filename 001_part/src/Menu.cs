@@ -421,8 +421,12 @@ public class Menu : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		switch (Id)
 		{
-			// Saved progress is kept; only the survival flag is cleared.
+			// Saved progress is kept; after survival the campaign's own difficulty comes back.
 			case 1:
+				if (PlayerPrefs.GetInt("Survive", 0) == 1)
+				{
+					PlayerPrefs.SetInt("Dificultad", PlayerPrefs.GetInt("DificultadCampaña", 1));
+				}
 				PlayerPrefs.SetInt("Survive", 0);
 				PlayerPrefs.Save();
 				SceneManager.LoadScene("Main");
@@ -480,9 +484,13 @@ public class Menu : MonoBehaviour
 				PlayerPrefs.Save();
 				SceneManager.LoadScene("Intro");
 				break;
-			// Survival leaves the campaign keys untouched, so a saved campaign can still be
-			// continued afterwards.
+			// Survival plays at Dificultad 2 and keeps the campaign's own aside, so a saved
+			// campaign can still be continued afterwards.
 			case 9:
+				if (PlayerPrefs.GetInt("Survive", 0) == 0)
+				{
+					PlayerPrefs.SetInt("DificultadCampaña", PlayerPrefs.GetInt("Dificultad", 1));
+				}
 				PlayerPrefs.SetInt("Deathstar", 0);
 				PlayerPrefs.SetInt("Dificultad", 2);
 				PlayerPrefs.SetInt("Survive", 1);

@@ -51,6 +51,7 @@ public class Poderes : MonoBehaviour {
 
     public void OnTriggerEnter(Collider other) {
         if (other.CompareTag("Player")) {
+            StopAllCoroutines();
             GetComponent<SphereCollider>().enabled = false;
             GetComponentInChildren<Light>().enabled = false;
             transform.GetChild(0).gameObject.SetActive(false);

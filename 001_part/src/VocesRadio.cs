@@ -177,11 +177,10 @@ public class VocesRadio : MonoBehaviour {
 			
 			}
 				
-		}else if (x < gladosWaveInicia.Length-1) {
+		}else if (x < gladosWaveInicia.Length-1 && x != 10) {
 		
 			// Reached only when x < Length-1, so the last clip is never picked at random. Each
-			// index plays once across sessions, then 0 plays; x can be 10, which also uses up the
-			// wave-9 line.
+			// index plays once across sessions, then 0 plays; 10 is kept for the wave-9 line.
 			if (GladosIniciaUsados.IndexOf("."+x+".") < 0) {
 			
 				miAudio3.clip = gladosWaveInicia[x];
