@@ -490,8 +490,6 @@ public class Controlador : MonoBehaviour {
 			
 			Instantiate(Boss, new Vector3(0, 5, -6), Boss.transform.rotation);
 
-
-
 		} else {
 
 			// Minefield waves start only CrearMinas and leave OleadaIniciada false, so the wave
