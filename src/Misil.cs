@@ -8,10 +8,6 @@ public class Misil : MonoBehaviour
     public float Velocidad = 8f;
     public float VelocidadRotacion = 50f;
 
-    public Misil()
-	{
-	}
-
     public void Awake()
     {
         rb = GetComponent<Rigidbody>();
@@ -65,8 +61,7 @@ public class Misil : MonoBehaviour
             transform.rotation = Quaternion.Slerp(transform.rotation, rotacionObjetivo, VelocidadRotacion);
 
             // Mover hacia el objetivo
-            Vector3 velocidad = direccionObjetivo * Velocidad;
-            rb.velocity = velocidad;
+            rb.velocity = direccionObjetivo * Velocidad;
         }
         else
         {
@@ -101,8 +96,7 @@ public class Misil : MonoBehaviour
             transform.rotation = Quaternion.Slerp(transform.rotation, rotacionObjetivo, VelocidadRotacion);
 
             // Mover hacia el objetivo
-            Vector3 velocidad = direccionObjetivo * Velocidad;
-            rb.velocity = velocidad;
+            rb.velocity = direccionObjetivo * Velocidad;
         }
     }
 }
