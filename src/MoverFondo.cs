@@ -24,8 +24,7 @@ public class MoverFondo : MonoBehaviour {
 		gyroOffset = Input.gyro.attitude;
 
 		if (Fondo2 != null && PlayerPrefs.GetInt("Dificultad", 1) == 2) {
-			Renderer rendererComponent = GetComponent<Renderer>();
-			rendererComponent.material = Fondo2;
+			miTextura.material = Fondo2;
 		}
 	}
 	

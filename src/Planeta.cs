@@ -29,8 +29,7 @@ public class Planeta : MonoBehaviour {
 			transform.localScale = new Vector3(0.16f, 0.08f, 1);
 			transform.localPosition = new Vector3(Random.Range(-0.3f, 0.3f), 0.15f, -0.01f);
 
-			Renderer rendererComponent = GetComponent<Renderer>();
-			rendererComponent.material = MatPlanetas[5];
+			GetComponent<Renderer>().material = MatPlanetas[5];
 		}
 		else {
 			float Velocidad = Random.Range(0.08f, 0.15f);
@@ -44,8 +43,7 @@ public class Planeta : MonoBehaviour {
 				numRandom = Random.Range(0,5);
 			}
 
-			Renderer rendererComponent = GetComponent<Renderer>();
-			rendererComponent.material = MatPlanetas[numRandom];
+			GetComponent<Renderer>().material = MatPlanetas[numRandom];
 			UltimoId = numRandom;
 		}
 	}
