@@ -32,9 +32,9 @@ public class Planeta : MonoBehaviour {
 			GetComponent<Renderer>().material = MatPlanetas[5];
 		}
 		else {
-			float Velocidad = Random.Range(0.08f, 0.15f);
+			float Tamaño = Random.Range(0.08f, 0.15f);
 			// Width is twice the height, so a 0.1 roll gives a scale of 0.2 by 0.1.
-			transform.localScale = new Vector3(Velocidad * 2, Velocidad, 1);
+			transform.localScale = new Vector3(Tamaño * 2, Tamaño, 1);
 			transform.localPosition = new Vector3(Random.Range(-0.48f, 0.48f), 0.4f, -0.01f);
 			int numRandom = Random.Range(0,5);
 			
