@@ -52,8 +52,8 @@ public class Enemigo : MonoBehaviour
         if (!Controlador.instancia.GameOver)
         {            
             float x = Random.Range(-8f, 8f);
-            float y = Random.Range(1f, 4f);
-            destino = new Vector3(x, 1f, y);
+            float z = Random.Range(1f, 4f);
+            destino = new Vector3(x, 1f, z);
 
             // GirandoDerecha ends up false when the target is to the left, which sets the bank
             // angle in FixedUpdate to -12 degrees instead of +12.
