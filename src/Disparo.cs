@@ -25,7 +25,7 @@ public class Disparo : MonoBehaviour
         if (other.CompareTag("Disparo") && FXHit != null)
         {
             VocesRadio.voz.SonidoDisparoVSDisparo();
-            GameObject fx = Instantiate(FXHit, other.transform.position, Quaternion.identity);
+            Instantiate(FXHit, other.transform.position, Quaternion.identity);
             Destroy(other.gameObject);
             Destroy(gameObject);
             Controlador.instancia.AgregarPuntos(100);
@@ -34,7 +34,7 @@ public class Disparo : MonoBehaviour
         // Only this shot is removed; the plasma survives.
         if (other.CompareTag("Plasma") && FXHit != null)
         {
-            GameObject fx = Instantiate(FXHit, other.transform.position, Quaternion.identity);
+            Instantiate(FXHit, other.transform.position, Quaternion.identity);
             Destroy(gameObject);
         }
 

@@ -25,7 +25,7 @@ public class DisparoBoss : MonoBehaviour
         {
             Destroy(other.gameObject);
             // Destroy is deferred, so other's position is still readable.
-            GameObject fx = Instantiate(FXHit, other.transform.position, Quaternion.identity);
+            Instantiate(FXHit, other.transform.position, Quaternion.identity);
         }
     }
 }
