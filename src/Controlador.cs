@@ -857,7 +857,7 @@ public class Controlador : MonoBehaviour {
 
 							// Pausing is refused while a message banner is showing or during alarm
 							// and boss sequences that clear SePuedePausar.
-							if (!txtMensajes.gameObject.activeInHierarchy && SePuedePausar)
+							if (!txtMensajes.activeInHierarchy && SePuedePausar)
 							{
 								Camara.instancia.shakeDuracion = 0;
 								Camara.instancia.CentrarCamara();

@@ -80,10 +80,10 @@ public class Player : MonoBehaviour
                                 Instantiate(Misil, new Vector3(transform.position.x, transform.position.y - 0.3f, transform.position.z), Quaternion.identity);
                                 // Ten missiles at 0.1 each drain the fill from 1 to 0.
                                 PowerUpArmaIcon.transform.GetChild(0).GetComponent<Image>().fillAmount -= 0.1f;
-                                PowerUpArmaIcon.gameObject.GetComponentInChildren<Text>().text = Misiles.ToString();
+                                PowerUpArmaIcon.GetComponentInChildren<Text>().text = Misiles.ToString();
                                 if (Misiles == 0)
                                 {
-                                    PowerUpArmaIcon.gameObject.GetComponentInChildren<Text>().text = string.Empty;
+                                    PowerUpArmaIcon.GetComponentInChildren<Text>().text = string.Empty;
                                     // After the last missile, normal cadence returns. The missile
                                     // pickup set it to 1.0.
                                     Cadencia = 0.3f;
@@ -112,10 +112,10 @@ public class Player : MonoBehaviour
                                 Misiles--;
                                 Instantiate(Misil, new Vector3(transform.position.x, transform.position.y - 0.3f, transform.position.z), Quaternion.identity);
                                 PowerUpArmaIcon.transform.GetChild(0).GetComponent<Image>().fillAmount -= 0.1f;
-                                PowerUpArmaIcon.gameObject.GetComponentInChildren<Text>().text = Misiles.ToString();
+                                PowerUpArmaIcon.GetComponentInChildren<Text>().text = Misiles.ToString();
                                 if (Misiles == 0)
                                 {
-                                    PowerUpArmaIcon.gameObject.GetComponentInChildren<Text>().text = string.Empty;
+                                    PowerUpArmaIcon.GetComponentInChildren<Text>().text = string.Empty;
                                     Cadencia = 0.3f;
                                     PowerUpArmaIcon.transform.GetChild(0).GetComponent<Image>().fillAmount = 0f;
                                 }
@@ -147,8 +147,8 @@ public class Player : MonoBehaviour
                 }
                 Velocidad = 1.0f;
                 transform.GetChild(0).gameObject.SetActive(false);
-                PowerUpEscudoIcon.gameObject.SetActive(false);
-                PowerUpArmaIcon.gameObject.SetActive(false);
+                PowerUpEscudoIcon.SetActive(false);
+                PowerUpArmaIcon.SetActive(false);
             }
 
             if (PlayerIzquierdo)
@@ -246,8 +246,8 @@ public class Player : MonoBehaviour
                     SistemaSonido.instancia.SonidoExplosion();
                     Controlador.instancia.GameOver = true;
                     Instantiate(FXExplosion, transform.position, Quaternion.identity);
-                    PowerUpEscudoIcon.gameObject.SetActive(false);
-                    PowerUpArmaIcon.gameObject.SetActive(false);
+                    PowerUpEscudoIcon.SetActive(false);
+                    PowerUpArmaIcon.SetActive(false);
                     Destroy(gameObject);
                 }
 
@@ -284,8 +284,8 @@ public class Player : MonoBehaviour
                     Instantiate(FXExplosion, transform.position, Quaternion.identity);
                     MoverFondo.instancia.ResetearPosicion();
                     miVida.value = Vida;
-                    PowerUpEscudoIcon.gameObject.SetActive(false);
-                    PowerUpArmaIcon.gameObject.SetActive(false);
+                    PowerUpEscudoIcon.SetActive(false);
+                    PowerUpArmaIcon.SetActive(false);
                     Destroy(gameObject);
                 }
             }
@@ -322,7 +322,7 @@ public class Player : MonoBehaviour
                     Controlador.instancia.ConEscudo = true;
                     GetComponent<SphereCollider>().enabled = true;
                     // The bubble starts at 1.5. QuitarEscudo shrinks it from this value.
-                    transform.GetChild(2).transform.GetChild(1).localScale = new Vector3(1.5f, 1.5f, 1.5f);
+                    transform.GetChild(2).GetChild(1).localScale = new Vector3(1.5f, 1.5f, 1.5f);
                     transform.GetChild(2).gameObject.SetActive(true);
                     PowerUpEscudoIcon.transform.GetChild(0).GetComponent<Image>().fillAmount = 1;
                     PowerUpEscudoIcon.transform.GetChild(1).GetComponent<Image>().sprite = IconoEscudo;
@@ -428,7 +428,7 @@ public class Player : MonoBehaviour
         // Steps of 0.05 from 1.5 to 0.15, about 27 steps, each lasting at least one frame.
         for (float i = 1.5f; i > 0.15f; i -= 0.05f)
         {
-            transform.GetChild(2).transform.GetChild(1).localScale = new Vector3(i, i, i);
+            transform.GetChild(2).GetChild(1).localScale = new Vector3(i, i, i);
             yield return new WaitForSeconds(0.01f);
         }
 
