@@ -492,12 +492,13 @@ public static class Escenas
 		GameObject motor = Nuevo("Motor", objBoss);
 		motor.AddComponent<Animator>();
 		motor.AddComponent<Light>();
+		// The guns fan out from the centre and the wings, leaving lanes under the boss to fire through.
 		boss.Armas = new Transform[9];
 		for (int i = 0; i < 9; i++)
 		{
 			Transform arma = Nuevo("Arma" + i, objBoss).transform;
-			arma.localPosition = V(-2f + i * 0.5f, 0, 1);
-			arma.localRotation = Quaternion.Euler(0, -16f + i * 4f, 0);
+			arma.localPosition = V(-8f + i * 2f, 0, 1);
+			arma.localRotation = Quaternion.Euler(0, -80f + i * 20f, 0);
 			boss.Armas[i] = arma;
 		}
 		GameObject disparoBoss = Proyectil("DisparoBoss", "DisparoEnemigo", 0.2f);

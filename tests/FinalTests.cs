@@ -1,12 +1,19 @@
+using System;
 using UnityEngine;
 using Xunit;
 
 public class FinalTests
 {
+	// A stick pushed towards a point that far away on x.
+	static string Palanca(string lado, float falta)
+	{
+		return FormattableString.Invariant($"axis {lado}stick1horizontal {Mathf.Clamp(falta * 2, -1f, 1f)}");
+	}
+
 	[Fact]
 	public void ElJefeSeVenceYElJuegoTermina()
 	{
-		using var p = new Partida().Guardar("Oleada", 29).Guardar("Puntos", 100);
+		using var p = new Partida().Guardar("Oleada", 29).Guardar("Puntos", 100).Guardar("Dificultad", 2);
 		p.Iniciar("Main");
 		string visto = p.Correr("wait 12");
 		Assert.Contains("text Mensaje: - Boss fight -", visto);
@@ -14,23 +21,27 @@ public class FinalTests
 		Assert.Contains("text Text: Final Boss", visto);
 		Assert.Contains("slider VidaBoss1: 55", visto);
 
-		GameObject disparo = Partida.Control.Player1.GetComponent<Player>().Disparo;
+		// The ships keep low, fire without a break and follow the boss, one to each side of it.
+		Controlador c = Partida.Control;
+		p.Correr("axis leftstick1vertical 1", "axis rightstick1vertical 1", "press Joystick1Button4", "press Joystick1Button5");
 		int antes = 0, despues = 0;
-		for (int i = 0; i < 600 && GameObject.FindGameObjectWithTag("Boss") != null; i++)
+		GameObject boss;
+		for (int i = 0; i < 1500 && !c.GameOver && (boss = GameObject.FindGameObjectWithTag("Boss")) != null; i++)
 		{
-			GameObject boss = GameObject.FindGameObjectWithTag("Boss");
-			if (boss.transform.position.z < 8.1f && i % 2 == 0) Partida.Poner(disparo, boss.transform.position);
+			float x = boss.transform.position.x;
+			visto += p.Correr(Palanca("left", x - 1 - c.Player1.position.x), Palanca("right", x + 1 - c.Player2.position.x), "wait 0.1");
+			// The boss's shots in flight: five guns fire each second above 60, nine below.
 			int tiros = GameObject.FindGameObjectsWithTag("DisparoEnemigo").Length;
-			if (Partida.Control.VidaBoss.transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value > 40) antes = System.Math.Max(antes, tiros);
-			else despues = System.Math.Max(despues, tiros);
-			foreach (GameObject go in GameObject.FindGameObjectsWithTag("DisparoEnemigo")) Object.Destroy(go);
-			visto += p.Correr("wait 0.1");
+			if (c.VidaBoss.transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value > 40) antes = Math.Max(antes, tiros);
+			else despues = Math.Max(despues, tiros);
 		}
-		Assert.Equal(5, antes);
-		Assert.Equal(9, despues);
+		Assert.False(c.GameOver);
+		Assert.InRange(antes, 5, 10);
+		Assert.InRange(despues, 11, 18);
 		Assert.Contains("slider VidaBoss1: 54", visto);
 		Assert.Contains("text Puntos: 01100", visto);
 
+		p.Correr("release Joystick1Button4", "release Joystick1Button5");
 		visto = p.Correr("wait 8");
 		Assert.Contains("text Mensaje: - You Win ! -", visto);
 		Assert.Contains("sound musicaFinal", visto);
